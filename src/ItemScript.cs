@@ -31,6 +31,7 @@ public class ItemScript : MonoBehaviour {
 			{
 				if (!ua.obj.active)	ua.obj.SetActiveRecursively(true);
 				ua.vTime -= Time.deltaTime;
+				if (Vector3.Distance(ua.obj.transform.position, player.transform.position) < 1f)	objDestroy();
 				if (ua.vTime<=0)
 				{
 					ua.isView = false;

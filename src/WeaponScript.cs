@@ -49,6 +49,99 @@ public partial class WeaponScript : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// Fills the tables from weaponlist. Row columns: type, code with level, gold, value, unlock
+	/// step. The value is the damage of a sword or gun and the health points of an item. D rows
+	/// are refills: "B0" codes are gun ammo, "C0" codes sword durability, for the code in their
+	/// last three characters.
+	/// </summary>
+	public virtual void readWeapon()
+	{
+		this.WeaponAll = new UnityScript.Lang.Array();
+		this.Swords = new UnityScript.Lang.Array();
+		this.Guns = new UnityScript.Lang.Array();
+		this.Items = new UnityScript.Lang.Array();
+		this.Bullets = new UnityScript.Lang.Array();
+		this.Burability = new UnityScript.Lang.Array();
+		for (int i = 0; (i < UnityScript.Lang.Extensions.get_length(((System.Array)(this.weaponlist)))); (i)++)
+		{
+			string[] row = this.weaponlist[i].Trim().Split(new char[] {char.Parse("\t")});
+			string type = row[0];
+			string code = row[1];
+			if ((type == "D"))
+			{
+				Bullet b = new Bullet();
+				b.code = code;
+				b.gun_code = code.Substring(2, 3);
+				b.gold = int.Parse(row[2]);
+				b.balls = int.Parse(row[3]);
+				if (code.StartsWith("B0"))
+				{
+					this.Bullets.Add(b);
+				}
+				else
+				{
+					if (code.StartsWith("C0"))
+					{
+						this.Burability.Add(b);
+					}
+				}
+				continue;
+			}
+			Weapon wp = new Weapon();
+			wp.type = type;
+			wp.code = code.Substring(0, 3);
+			wp.Level = code.Substring(3, 2);
+			wp.gold = int.Parse(row[2]);
+			if ((type == "E"))
+			{
+				wp.balls = int.Parse(row[3]);
+			}
+			else
+			{
+				wp.damage = int.Parse(row[3]);
+			}
+			wp.delay = 0.2f;
+			wp.unlock = row[4];
+			wp.state = wState.Lock;
+			imgWeapon[] textures = null;
+			switch (wp.code.Substring(0, 1))
+			{
+				case "D":
+					textures = this.Dos_texture;
+					break;
+				case "S":
+					textures = this.Swords_texture;
+					break;
+				case "G":
+					textures = this.Guns_texture;
+					break;
+				case "P":
+					textures = this.Item_texture;
+					break;
+			}
+			// The play level's copy has no textures, and needs none.
+			int num = int.Parse(wp.code.Substring(1, 2));
+			if (((textures != null) && (num < textures.Length)))
+			{
+				wp.img = textures[num];
+			}
+			this.WeaponAll.Add(wp);
+			switch (type)
+			{
+				case "A":
+					this.Swords.Add(wp);
+					break;
+				case "B":
+					this.Guns.Add(wp);
+					break;
+				case "E":
+					this.Items.Add(wp);
+					break;
+			}
+		}
+	}
+	
+	/// <summary>
 	/// Accepts a 3-character code, which means level "00", or a 5-character code, which is code
 	/// plus level, e.g. "G0102" gives code "G01", level "02". Any other length, or no match,
 	/// returns null.
@@ -456,6 +549,115 @@ public partial class WeaponScript : MonoBehaviour
 		if ((wp.type == "E"))
 		{
 			currentWeapon.Item = wp;
+		}
+		SaveWeapon();
+	}
+	
+	/// <summary>
+	/// Sorts an owned weapon into its inventory by the code's letter, since a bought grade still
+	/// has type "C". It replaces the owned weapon of the same code, so an upgrade replaces its
+	/// lower grade.
+	/// </summary>
+	public virtual void setPlayerWeapons(Weapon wp)
+	{
+		UnityScript.Lang.Array inventory = null;
+		if ((wp.code.StartsWith("D") || wp.code.StartsWith("S")))
+		{
+			if ((this.InventorySword == null))
+			{
+				this.InventorySword = new UnityScript.Lang.Array();
+			}
+			inventory = this.InventorySword;
+		}
+		else
+		{
+			if (wp.code.StartsWith("G"))
+			{
+				if ((this.InventoryGun == null))
+				{
+					this.InventoryGun = new UnityScript.Lang.Array();
+				}
+				inventory = this.InventoryGun;
+			}
+			else
+			{
+				if (wp.code.StartsWith("P"))
+				{
+					if ((this.InventoryItem == null))
+					{
+						this.InventoryItem = new UnityScript.Lang.Array();
+					}
+					inventory = this.InventoryItem;
+				}
+			}
+		}
+		if ((inventory == null))
+		{
+			return;
+		}
+		for (int i = 0; (i < inventory.Count); (i)++)
+		{
+			if ((((Weapon)(inventory[i])).code == wp.code))
+			{
+				inventory[i] = wp;
+				return;
+			}
+		}
+		inventory.Add(wp);
+	}
+	
+	/// <summary>
+	/// The owned weapon with this three-letter code, or null when none is owned.
+	/// </summary>
+	public virtual Weapon getCodeCheck(string code)
+	{
+		UnityScript.Lang.Array[] inventories = new UnityScript.Lang.Array[] {this.InventorySword, this.InventoryGun, this.InventoryItem};
+		for (int i = 0; (i < inventories.Length); (i)++)
+		{
+			if ((inventories[i] == null))
+			{
+				continue;
+			}
+			for (int j = 0; (j < inventories[i].Count); (j)++)
+			{
+				Weapon wp = ((Weapon)(inventories[i][j]));
+				if ((wp.code == code))
+				{
+					return wp;
+				}
+			}
+		}
+		return null;
+	}
+	
+	/// <summary>
+	/// The store card shows the next grade, so the owned weapon of the card's code is the one
+	/// equipped, in the slot its code's letter names. The result is saved at once.
+	/// </summary>
+	public virtual void ChangeWeapon(Weapon wp)
+	{
+		Weapon owned = getCodeCheck(wp.code);
+		if ((owned == null))
+		{
+			return;
+		}
+		if ((owned.code.StartsWith("D") || owned.code.StartsWith("S")))
+		{
+			currentWeapon.Sword = owned;
+		}
+		else
+		{
+			if (owned.code.StartsWith("G"))
+			{
+				currentWeapon.Gun = owned;
+			}
+			else
+			{
+				if (owned.code.StartsWith("P"))
+				{
+					currentWeapon.Item = owned;
+				}
+			}
 		}
 		SaveWeapon();
 	}

@@ -14,6 +14,9 @@ public class _TopScript : MonoBehaviour {
 	public	int		iStep	= 0;
 	private int		enemys	= 0;
 	
+	//player invincible
+	public	bool	invincibleState	= false;
+	
 	//-----------------------------
 	//		blood Textures
 	//-----------------------------

@@ -108,9 +108,9 @@ public partial class controllScript : MonoBehaviour {
 				}
 
 				// The carry lands on the first step of the next stage. For example, clearing stage
-				// 1 step 6 marks stage 2 step 1 as "B".
+				// 1 step 6 marks stage 2 step 1 as "B", unless that step is already "C".
 				if(isClear && iStage < (i+1) ) {
-					buf2[j] = System.Char.Parse("B");
+					if(buf2[j] != System.Char.Parse("C")) buf2[j] = System.Char.Parse("B");
 					isClear = false;
 				}
 				strStage += buf2[j];
@@ -130,6 +130,34 @@ public partial class controllScript : MonoBehaviour {
 		// After DeleteAll, reloading gives the defaults: gold 10 and both volumes 0.5.
 		controllScript.readGold();
 		controllScript.readOption();
+	}
+
+	//Stage 진행도 로드.
+	/*
+	 * A : 잠김, B : 열림, C : 클리어.
+	*/
+	public static void readStage()
+	{
+		string key = "my_stage_Level"+controllScript.Type;		//Stage 진행도 Key.
+		// A new player has only stage 1 step 1 open.
+		string[] strStage = PlayerPrefs.GetString(key, "BAAAAA,AAAAAA,AAAAAA,AAAAAA").Split(new char[] {System.Char.Parse(",")});
+		
+		controllScript.arr_StageAStep = new UnityScript.Lang.Array();
+		for (int i=0; i<strStage.Length; ++i) {
+			controllScript.arr_StageAStep.Add(strStage[i].ToCharArray());
+		}
+		
+		// The player level counts the cleared unlock points, the steps ClearCtrl marks with its
+		// unlock text: 1 with none, 6 with all five.
+		string[] unlockStep = {"1-4", "2-2", "2-6", "3-4", "4-2"};
+		controllScript.playerLavel = 1;
+		for (int i=0; i<unlockStep.Length; ++i) {
+			int iStage = int.Parse(unlockStep[i].Substring(0, 1));
+			int iStep = int.Parse(unlockStep[i].Substring(2, 1));
+			if (iStage <= strStage.Length && iStep <= strStage[iStage-1].Length
+				&& strStage[iStage-1][iStep-1] == System.Char.Parse("C"))
+				controllScript.playerLavel++;
+		}
 	}
 
 	//게임 레벨을 가져옴.

@@ -31,7 +31,7 @@ public class eff_alpha_fade : MonoBehaviour {
 	
 		this.gameObject.renderer.material.SetColor("_TintColor", _color);
 	}
-	void OnEff () {
+	public void OnEff () {
 		e_Time = e_showTime;
 	}
 }

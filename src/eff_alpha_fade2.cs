@@ -63,7 +63,7 @@ public class eff_alpha_fade2 : MonoBehaviour {
 	/// <summary>
 	/// Restarts the cycle from the fade-in, even if an earlier cycle is still running.
 	/// </summary>
-	void OnEff () {
+	public void OnEff () {
 		if(this.gameObject.renderer.enabled == false) this.gameObject.renderer.enabled = true;
 		_State = 1;
 		_Time = 0;

@@ -210,6 +210,16 @@ public partial class stageScript : MonoBehaviour
         }
     }
 
+    public virtual void OnEnable()
+    {
+        this_transform = transform;
+        childcount = Obj_Stage.childCount;
+        Arr_stage = controllScript.GetStage();
+        SetPage();
+        SetGold();
+        HiddenSub();
+    }
+
     public virtual void OnDisable()
     {
         HiddenSub();
@@ -360,6 +370,27 @@ public partial class stageScript : MonoBehaviour
         // Guarded because OnDisable may call this when Obj_sub is not assigned.
         if (Obj_sub != null)
             Obj_sub.SetActiveRecursively(false);
+    }
+
+    public virtual void ShowSub(int stage)
+    {
+        AudioScript.ClickPlay();
+        _SelectStage = stage;
+        Obj_sub.SetActiveRecursively(true);
+        object buf = Arr_stage[stage - 1];
+        if (!(buf is char[])) buf = Boo.Lang.Runtime.RuntimeServices.Coerce(buf, typeof(char[]));
+        char[] steps = (char[])buf;
+        for (int i = 0; i < steps.Length; i++)
+        {
+            Transform child = Obj_sub.transform.FindChild("Select_sub_" + (i + 1));
+            // 'A' locked, 'B' open, 'C' cleared pick img_Stage 0, 1, 2. A locked step is left
+            // untagged, so a tap on it is ignored.
+            if (steps[i] == 'A')
+                child.tag = "Untagged";
+            else
+                child.tag = "Button";
+            child.guiTexture.texture = img_Stage[steps[i] - 'A'];
+        }
     }
 
     public virtual void GoPaly(int sub)

@@ -1,0 +1,19 @@
+public enum AnimaState {
+	IdleS,
+	IdleG,
+	BackS,
+	BackG,
+	BackAG,
+	AttackG,
+	AttackS1,
+	AttackS2,
+	Hit,
+	Roll,
+	RunS,
+	RunG,
+	RunAG,
+	Pause,
+	Skill,
+	Win,
+	Die
+}

@@ -1,0 +1,5 @@
+public enum EffectType {
+	Flash,
+	Fade,
+	Tiling
+}

@@ -1,0 +1,6 @@
+public enum EnemyAniState0 {
+	play,
+	hit,
+	die,
+	bossView
+}

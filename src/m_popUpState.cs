@@ -1,0 +1,7 @@
+public enum m_popUpState {
+	idle,
+	exit,
+	newgame,
+	money,
+	buy
+}

@@ -1,0 +1,6 @@
+public enum playPopupState {
+	hide,
+	restart,
+	gomain,
+	gostore
+}

@@ -1,0 +1,6 @@
+public enum wState {
+	Lock,
+	Open,
+	Have,
+	Equip
+}
