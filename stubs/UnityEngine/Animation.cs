@@ -30,6 +30,8 @@ namespace UnityEngine
 		public AnimationClip clip;
 		// Playing.
 		public bool enabled;
+		// Until this game time a clip faded out by CrossFade can come back where it was.
+		internal float fadeEnd = -1f;
 
 		public float normalizedTime
 		{
@@ -103,22 +105,37 @@ namespace UnityEngine
 		// Every clip is on one layer, so both modes stop the others. A clip already playing goes on from where it is.
 		public bool Play(string name, PlayMode mode = PlayMode.StopSameLayer)
 		{
+			return Start(name, -1f);
+		}
+
+		// The others stop; a clip that CrossFade is still fading out comes back where it was.
+		private bool Start(string name, float fadeLength)
+		{
 			AnimationState state = this[name];
 			if (state == null) return false;
 			foreach (AnimationState other in states)
-				if (other != state) Halt(other);
+			{
+				if (other == state) continue;
+				if (fadeLength < 0) Halt(other);
+				else if (other.enabled)
+				{
+					other.fadeEnd = Time.time + fadeLength;
+					other.enabled = false;
+				}
+			}
 			if (!state.enabled)
 			{
-				state.time = 0f;
+				if (Time.time > state.fadeEnd) state.time = 0f;
 				state.enabled = true;
 			}
 			return true;
 		}
 
 		// No blending here: the fade is immediate.
+		// Switches at once, with no blending.
 		public void CrossFade(string name, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer)
 		{
-			Play(name, mode);
+			Start(name, fadeLength);
 		}
 
 		public void Stop()
@@ -136,6 +153,7 @@ namespace UnityEngine
 		{
 			state.enabled = false;
 			state.time = 0f;
+			state.fadeEnd = -1f;
 		}
 
 		private WrapMode WrapOf(AnimationState state)
