@@ -1,0 +1,141 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The rules the play jobs rest on: the HUD's rounds display, zombie damage, death and drops, the
+// clear board's gold, the spawning per stage and step, and the kill that clears a stage.
+public class PlayRuleTests
+{
+	static string Kind(Component z) { return z.name.Replace("(Clone)", ""); }
+
+	[Fact]
+	public void Hud_RoundsShowMagazineAndSpareMagazines_FullMagazineShowsFull_AmmoCapped()
+	{
+		_TopScript top = Game.Play();
+		int[] rounds = { 900, 180, 91, 45, 0, 950 };
+		string[] shown = { "90/9", "90/1", "01/1", "45/0", "00/0", "90/9" };
+		for (int i = 0; i < rounds.Length; i++)
+		{
+			top.gballs = rounds[i];
+			Game.Do("wait 0.03");
+			Assert.Equal(shown[i], Game.Digits("BullNum"));
+		}
+		Assert.Equal(900, top.gballs);
+		top.sballs = 7;
+		Game.Do("wait 0.03");
+		Assert.Equal("007", Game.Digits("DurNum"));
+		top.sballs = 130;
+		Game.Do("wait 0.03");
+		Assert.Equal(100, top.sballs);
+	}
+
+	[Fact]
+	public void Zombie_ZeroHealthStillStands_BelowZeroDiesOnceAndCounts_BodyGoesAfterTwoSeconds()
+	{
+		_TopScript top = Game.Play();
+		EnemyAIScript z = Game.Zombies()[0];
+		z.Hit(16, false);
+		Assert.Equal(EnemyAniState0.hit, z.enemyAnistate);
+		Assert.Equal(0, top.GetEnemys());
+		z.Hit(0.5f, false);
+		Assert.Equal(EnemyAniState0.die, z.enemyAnistate);
+		Assert.False(z.GetComponent<CharacterController>().enabled);
+		z.Hit(10, false);
+		Assert.Equal(1, top.GetEnemys());
+		Game.Do("wait 1.8");
+		Assert.True(z.gameObject.active);
+		Game.Do("wait 0.4");
+		Assert.False(z.gameObject.active);
+		Assert.Equal(5, Game.Zombies().Length);
+	}
+
+	[Fact]
+	public void Drops_ChosenByNeed_HealthThenRoundsThenDurabilityThenSpiritElseGold()
+	{
+		_TopScript top = Game.Play();
+		ItemScript items = Game.Get<ItemScript>("item");
+		string[] types = { "P", "B", "D", "S", "G" };
+		for (int i = 0; i < types.Length; i++)
+		{
+			items.init();
+			if (i == 0) top.SetHealth(-60);
+			if (i == 1) { top.SetHealth(100); top.gballs = 150; }
+			if (i == 2) { top.gballs = 900; top.sballs = 30; }
+			if (i == 3) { top.sballs = 100; top.SetSpirit(-60); }
+			if (i == 4) top.SetSpirit(100);
+			items.CallItem(new Vector3(5, 0, 5));
+			Assert.Equal(types[i], items.iObj.Single(d => d.isView).type);
+		}
+		int gold = top.Gold;
+		items.objDestroy();
+		Assert.Equal(gold + 10, top.Gold);
+		Assert.Equal(gold + 10, PlayerPrefs.GetInt("PlayerGold"));
+	}
+
+	[Fact]
+	public void ClearBoard_TenHealthPerTickTimesStageAndStepRate_RestDropped_UnlockNoticeAt1_4_NoNextAfter4_6()
+	{
+		_TopScript top = Game.Play("playStage", "1-4");
+		top.SetHealth(-5);
+		foreach (EnemyAIScript z in Game.Zombies()) z.Hit(100, false);
+		Game.Do("wait 8");
+		Assert.Equal(PlayState.clear, top.pState);
+		Assert.Equal("*19", Game.Digits("ClearHpRate"));
+		Assert.Equal("171", Game.Digits("ClearHpGold"));
+		Assert.Equal("181", Game.Digits("ClearGold"));
+		Assert.Equal(181, PlayerPrefs.GetInt("PlayerGold"));
+		Assert.True(Game.Shows("unlock_notice") && Game.Shows("button_Next_002"));
+
+		top = Game.Play("playStage", "4-6");
+		Game.Do("wait 3.2");
+		Game.Zombies().Single().Hit(1000, false);
+		Game.Do("wait 3");
+		Assert.Equal(PlayState.clear, top.pState);
+		Assert.False(Game.Shows("unlock_notice") || Game.Shows("button_Next_002"));
+	}
+
+	[Fact]
+	public void Spawning_SixZombiesAtTheStagePointsByKind_DifficultyStats_RestartPutsAwayTheOld_BossAloneOnStep6()
+	{
+		Game.Start("play", "playStage", "2-5");
+		_TopScript top = Game.Top;
+		EnemyManagerScript manager = Game.Get<EnemyManagerScript>("EnemySpawn");
+		Transform[] points = manager.stagePoints[1].point;
+		EnemyAIScript[] zombies = Game.Zombies();
+		Assert.Equal(6, top.totalEnemys);
+		string[] kinds = { "zombie_female", "zombie_male", "zombie_fat" };
+		for (int i = 0; i < points.Length; i++)
+		{
+			EnemyAIScript z = zombies.Single(e => e.transform.position == points[i].position);
+			Assert.Equal(kinds[i % 3], Kind(z));
+			Assert.Equal(1.0f, z.speed);
+		}
+		Game.Do("wait 3.5");
+		zombies[0].Hit(100, false);
+		controllScript.SetType(2);
+		Game.Do("background", "tap button_Restart", "tap popup_Button_yes");
+		Assert.Equal(0, top.GetEnemys());
+		Assert.Equal(6, Game.Zombies().Length);
+		Assert.True(Game.Zombies().All(z => z.enemyAnistate == EnemyAniState0.play && z.speed == 1.5f && z.damage == 3));
+
+		Game.Start("play", "playStage", "3-6");
+		Assert.Equal("boss3", Kind(Game.Zombies().Single()));
+		Assert.Equal(1, Game.Top.totalEnemys);
+	}
+
+	[Fact]
+	public void TheLastKillClearsTheStage_OnceAndNotBefore()
+	{
+		_TopScript top = Game.Play();
+		EnemyAIScript[] zombies = Game.Zombies();
+		foreach (EnemyAIScript z in zombies.Skip(1)) z.Hit(100, false);
+		Game.Do("wait 0.5");
+		Assert.Equal(PlayState.play, top.pState);
+		Assert.False(Game.Said("[ad]"));
+		zombies[0].Hit(100, false);
+		Game.Do("wait 1");
+		Assert.Equal(PlayState.clear_Win, top.pState);
+		Assert.Equal(1, Game.Printed.Count(l => l.StartsWith("[ad]")));
+		Assert.Equal("CBAAAA,AAAAAA,AAAAAA,AAAAAA", PlayerPrefs.GetString("my_stage_Level0"));
+	}
+}
