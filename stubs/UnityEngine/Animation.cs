@@ -49,7 +49,6 @@ namespace UnityEngine
 	{
 		public WrapMode wrapMode;
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		private List<AnimationState> states = new List<AnimationState>();
 		private int lastFrame = -2;
 
@@ -131,8 +130,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		// No blending here: the fade is immediate.
-		// Switches at once, with no blending.
+		// Switches at once, with no blending; the clips faded out keep their time for fadeLength.
 		public void CrossFade(string name, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer)
 		{
 			Start(name, fadeLength);
@@ -177,7 +175,7 @@ namespace UnityEngine
 			if (!enabled) return;
 			bool fresh = lastFrame != Time.frameCount - 1;
 			lastFrame = Time.frameCount;
-			if (fresh && playAutomatically && !isPlaying)
+			if (fresh && !isPlaying)
 			{
 				Play();
 				return;

@@ -7,7 +7,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static string loadedLevelName { get { return Engine.loadedLevel; } }
 		public static bool isLoadingLevel { get { return Engine.loading || Engine.pendingLevel != null; } }
 
 		// during a frame it happens at the end of that frame, else at once

@@ -8,15 +8,8 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float farClipPlane = 1000f;
+		public float far = 1000f;
 		public float orthographicSize = 5f;
-
-		// Unity 3's short name for farClipPlane.
-		public float far
-		{
-			get { return farClipPlane; }
-			set { farClipPlane = value; }
-		}
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 

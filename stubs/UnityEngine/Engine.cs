@@ -17,7 +17,6 @@ namespace UnityEngine
 		internal static bool inFrame;
 		internal static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		internal static string pendingLevel;
-		internal static string loadedLevel = "";
 		internal static bool loading;
 		static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
 		static float fixedTime;
@@ -31,7 +30,6 @@ namespace UnityEngine
 			building = false;
 			inFrame = false;
 			pendingLevel = null;
-			loadedLevel = "";
 			loading = false;
 			pendingDestroys.Clear();
 			fixedTime = 0;
@@ -293,12 +291,6 @@ namespace UnityEngine
 			if (original == null) throw new ArgumentException("The thing you want to instantiate is null.");
 			GameObject src = original as GameObject;
 			if (src == null && original is Component) src = ((Component)original).gameObject;
-			if (src == null)
-			{
-				var copy = original.ShallowCopy();
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var made = new List<GameObject>();
 			var pairs = new List<KeyValuePair<Component, Component>>();
@@ -404,13 +396,6 @@ namespace UnityEngine
 				map[v] = list;
 				foreach (var e in (IList)v) list.Add(CopyValue(e, map));
 				return list;
-			}
-			if (t.IsGenericType && (t.GetGenericTypeDefinition() == typeof(Dictionary<,>)))
-			{
-				var dict = (IDictionary)Activator.CreateInstance(t);
-				map[v] = dict;
-				foreach (DictionaryEntry e in (IDictionary)v) dict[CopyValue(e.Key, map)] = CopyValue(e.Value, map);
-				return dict;
 			}
 			if (t.IsValueType)
 			{
@@ -601,7 +586,6 @@ namespace UnityEngine
 					}
 				pendingDestroys.Clear();
 				Compact();
-				loadedLevel = name;
 				Host.Print("[level] " + name);
 				building = true;
 				try { build(); }

@@ -20,9 +20,6 @@ namespace UnityEngine
 		{
 			return GetScreenRect().Contains(screenPosition);
 		}
-
-		// Host side: what the screen shows (Unity 3: only its own object's activity counts).
-		public bool Visible { get { return enabled && gameObject.active; } }
 	}
 
 	public class GUIText : Behaviour

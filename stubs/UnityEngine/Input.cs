@@ -14,7 +14,6 @@ namespace UnityEngine
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
 		public Vector2 deltaPosition { get; internal set; }
-		public float deltaTime { get; internal set; }
 		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
@@ -116,7 +115,7 @@ namespace UnityEngine
 			var list = new List<Touch>();
 			foreach (var f in fingers)
 				if (f.present)
-					list.Add(new Touch { fingerId = f.id, position = f.pos, deltaPosition = f.delta, deltaTime = Time.step, tapCount = f.tapCount, phase = f.phase });
+					list.Add(new Touch { fingerId = f.id, position = f.pos, deltaPosition = f.delta, tapCount = f.tapCount, phase = f.phase });
 			current = list.ToArray();
 			if (current.Length > 0) mousePos = new Vector3(current[0].position.x, current[0].position.y, 0);
 		}
@@ -131,13 +130,6 @@ namespace UnityEngine
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 		public static int touchCount { get { return current.Length; } }
 		public static Touch GetTouch(int index) { return current[index]; }
-
-		// the first finger, for GUI.Button: released this frame, and where
-		internal static bool FirstFingerReleased(out Vector2 position)
-		{
-			position = current.Length > 0 ? current[0].position : Vector2.zero;
-			return current.Length > 0 && current[0].phase == TouchPhase.Ended;
-		}
 
 		public static Vector3 mousePosition { get { return mousePos; } }
 

@@ -17,17 +17,15 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly string methodName;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		float resumeAt = -1;
 		int resumeFrame;
 		Coroutine waitFor;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.methodName = methodName;
 			stack.Push(routine);
 		}
 
@@ -85,9 +83,8 @@ namespace UnityEngine
 
 		public static void print(object message) { Debug.Log(message); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine); }
+		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
 			if (m == null)
@@ -95,13 +92,13 @@ namespace UnityEngine
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started: no such method on " + GetType().Name);
 				return null;
 			}
-			object r = Engine.Call(this, m, value);
-			return r is IEnumerator ? Begin((IEnumerator)r, methodName) : null;
+			object r = Engine.Call(this, m, null);
+			return r is IEnumerator ? Begin((IEnumerator)r) : null;
 		}
 
-		Coroutine Begin(IEnumerator routine, string methodName)
+		Coroutine Begin(IEnumerator routine)
 		{
-			var c = new Coroutine(this, routine, methodName);
+			var c = new Coroutine(this, routine);
 			if (destroyed || go == null || !go.active)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
@@ -112,12 +109,6 @@ namespace UnityEngine
 			c.Step();
 			if (c.done) coroutines.Remove(c);
 			return c;
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			foreach (var c in coroutines.ToArray())
-				if (c.methodName == methodName) { c.Stop(); coroutines.Remove(c); }
 		}
 
 		public void StopAllCoroutines()

@@ -22,14 +22,11 @@ namespace UnityEngine
 			get { return dir; }
 			set { dir = value.normalized; }
 		}
-
-		public Vector3 GetPoint(float distance) { return origin + dir * distance; }
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
 		public float distance;
 		public Collider collider;
 
@@ -46,11 +43,6 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity, -1);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(ray.origin, ray.direction, out hitInfo, distance, -1);
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
@@ -72,14 +64,12 @@ namespace UnityEngine
 				if (!c.enabled) continue;
 				if (((1 << c.gameObject.layer) & layerMask) == 0) continue;
 				float t;
-				Vector3 normal;
-				if (!c.Intersect(origin, dir, out t, out normal)) continue;
+				if (!c.Intersect(origin, dir, out t)) continue;
 				if (t > distance || (found && t >= hitInfo.distance)) continue;
 				found = true;
 				hitInfo.collider = c;
 				hitInfo.distance = t;
 				hitInfo.point = origin + dir * t;
-				hitInfo.normal = normal;
 			}
 			return found;
 		}
@@ -99,7 +89,7 @@ namespace UnityEngine
 
 		// Distance along the (normalized) direction to where the ray enters this collider; false when it misses or
 		// starts inside.
-		internal abstract bool Intersect(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal);
+		internal abstract bool Intersect(Vector3 origin, Vector3 dir, out float distance);
 	}
 
 	// An oriented box: center and size in the object's local space, turned and scaled by its transform.
@@ -122,15 +112,13 @@ namespace UnityEngine
 			return new Vector3(d.x / s.x, d.y / s.y, d.z / s.z);
 		}
 
-		internal override bool Intersect(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
+		internal override bool Intersect(Vector3 origin, Vector3 dir, out float distance)
 		{
 			distance = 0f;
-			normal = Vector3.zero;
 			Vector3 o = ToLocal(origin);
 			Vector3 d = DirToLocal(dir);
 			Vector3 half = size * 0.5f;
 			float tNear = float.NegativeInfinity, tFar = float.PositiveInfinity;
-			int axis = -1;
 			for (int i = 0; i < 3; i++)
 			{
 				if (Math.Abs(d[i]) < 1e-9f)
@@ -141,18 +129,15 @@ namespace UnityEngine
 				float t1 = (-half[i] - o[i]) / d[i];
 				float t2 = (half[i] - o[i]) / d[i];
 				if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
-				if (t1 > tNear) { tNear = t1; axis = i; }
+				if (t1 > tNear) tNear = t1;
 				if (t2 < tFar) tFar = t2;
 				if (tNear > tFar) return false;
 			}
-			if (axis < 0 || tNear < 0f) return false;
+			if (tNear < 0f) return false;
 			// The local parameter is in scaled units; measure the world distance of the entry point.
 			Vector3 entryLocal = o + d * tNear;
 			Vector3 entryWorld = LocalToWorld(entryLocal);
 			distance = (entryWorld - origin).magnitude;
-			Vector3 n = Vector3.zero;
-			n[axis] = d[axis] > 0 ? -1f : 1f;
-			normal = (transform.rotation * n).normalized;
 			return true;
 		}
 
@@ -190,7 +175,6 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public bool isGrounded;
 		public Vector3 velocity;
-		public CollisionFlags collisionFlags;
 
 		private bool hasGround;
 		private float groundY;
@@ -235,7 +219,6 @@ namespace UnityEngine
 			transform.position = pos;
 			float dt = Time.deltaTime;
 			velocity = dt > 0f ? (pos - start) / dt : Vector3.zero;
-			collisionFlags = flags;
 			return flags;
 		}
 
@@ -269,15 +252,13 @@ namespace UnityEngine
 			return (point - new Vector3(bottom.x, y, bottom.z)).sqrMagnitude <= radius * radius;
 		}
 
-		internal override bool Intersect(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
+		internal override bool Intersect(Vector3 origin, Vector3 dir, out float distance)
 		{
 			distance = 0f;
-			normal = Vector3.zero;
 			if (Contains(origin)) return false;
 			Vector3 bottom, top;
 			Segment(transform.position, out bottom, out top);
 			float best = float.PositiveInfinity;
-			Vector3 bestNormal = Vector3.zero;
 			// The side: x-z circle around the axis, between the two sphere centres.
 			float a = dir.x * dir.x + dir.z * dir.z;
 			if (a > 1e-12f)
@@ -290,12 +271,7 @@ namespace UnityEngine
 				{
 					float t = (-b - (float)Math.Sqrt(disc)) / a;
 					float y = origin.y + dir.y * t;
-					if (t >= 0f && y >= bottom.y && y <= top.y)
-					{
-						best = t;
-						Vector3 p = origin + dir * t;
-						bestNormal = new Vector3(p.x - bottom.x, 0f, p.z - bottom.z).normalized;
-					}
+					if (t >= 0f && y >= bottom.y && y <= top.y) best = t;
 				}
 			}
 			// The two end spheres.
@@ -312,30 +288,26 @@ namespace UnityEngine
 				Vector3 p = origin + dir * t;
 				if (i == 0 ? p.y > bottom.y : p.y < top.y) continue;
 				best = t;
-				bestNormal = (p - centre).normalized;
 			}
 			if (float.IsPositiveInfinity(best)) return false;
 			distance = best;
-			normal = bestNormal;
 			return true;
 		}
 	}
 
-	// No simulation: a force changes the velocity, and the body drifts with it unless kinematic.
+	// No simulation: a force changes the velocity, and the body drifts with it.
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1f;
-		public bool isKinematic;
 
 		public void AddForce(Vector3 force)
 		{
-			velocity += force / mass * Time.deltaTime;
+			velocity += force * Time.deltaTime;
 		}
 
 		internal override void HostFrame(float dt)
 		{
-			if (!isKinematic && velocity != Vector3.zero) transform.position += velocity * dt;
+			if (velocity != Vector3.zero) transform.position += velocity * dt;
 		}
 	}
 }

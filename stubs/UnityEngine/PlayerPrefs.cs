@@ -43,7 +43,6 @@ namespace UnityEngine
 		internal static IEnumerable<KeyValuePair<string, object>> All { get { return values; } }
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (values.Remove(key)) Save(); }
 		public static void DeleteAll() { values.Clear(); Save(); }
 
 		static void Set(string key, object value)

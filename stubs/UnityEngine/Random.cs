@@ -14,8 +14,6 @@ namespace UnityEngine
 			set { seedValue = value; rng = new System.Random(value); }
 		}
 
-		public static float value { get { return (float)rng.NextDouble(); } }
-
 		// Ints: min inclusive, max exclusive.
 		public static int Range(int min, int max)
 		{

@@ -8,10 +8,8 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 
 	public partial class Component
@@ -20,9 +18,7 @@ namespace UnityEngine
 		public Animation animation { get { return go.GetComponent<Animation>(); } }
 		public GUITexture guiTexture { get { return go.GetComponent<GUITexture>(); } }
 		public GUIText guiText { get { return go.GetComponent<GUIText>(); } }
-		public Collider collider { get { return go.GetComponent<Collider>(); } }
 		public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
-		public Rigidbody rigidbody { get { return go.GetComponent<Rigidbody>(); } }
 		public Camera camera { get { return go.GetComponent<Camera>(); } }
 	}
 }
