@@ -21,10 +21,11 @@ public static class Art
 		return clip;
 	}
 
-	public static Texture2D[] Digits(string prefix = "")
+	// The digits 0..9, then the signs, in the order a script indexes them.
+	public static Texture2D[] Digits(string prefix, params string[] signs)
 	{
-		Texture2D[] digits = new Texture2D[10];
-		for (int i = 0; i < 10; i++) digits[i] = Tex(prefix + i, 16, 24);
+		Texture2D[] digits = new Texture2D[10 + signs.Length];
+		for (int i = 0; i < digits.Length; i++) digits[i] = Tex(prefix + (i < 10 ? i.ToString() : signs[i - 10]), 16, 24);
 		return digits;
 	}
 }

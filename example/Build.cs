@@ -20,4 +20,17 @@ public static class Build
 		gui.pixelInset = new Rect(-w / 2, -h / 2, w, h);
 		return go;
 	}
+
+	public static GameObject Gui(string name, Transform parent, float x, float y, string tex, float w, float h)
+	{
+		return Gui(name, parent, x, y, Art.Tex(tex, (int)w, (int)h), w, h);
+	}
+
+	// A digit group: Number_0 is the rightmost digit at xRight, the others step left.
+	public static GameObject Number(string name, Transform parent, float xRight, float y, int count, float step, Texture2D zero)
+	{
+		GameObject group = Obj(name, parent);
+		for (int i = 0; i < count; i++) Gui("Number_" + i, group.transform, xRight - i * step, y, zero, 16, 24);
+		return group;
+	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Build;
 
 // The menu level "_main" as its scene held it: the click-sound object, the main camera with the page
 // state machine and the music, one object per page with the buttons its script looks up by name, and
@@ -149,7 +150,7 @@ public static class MenuLevel
 
 		Gui("Gold_icon", page.transform, 0.64f, 0.93f, "gold_icon", 24, 24);
 		stage.Obj_Gold = Number("Gold", page.transform, 0.8f, 0.93f, 6, 0.022f).transform;
-		stage.img_Num = Art.Digits();
+		stage.img_Num = Art.Digits("");
 
 		Button("B_Back", page.transform, 0.08f, 0.08f, "button_back", 96, 44);
 		Button("B_Shop", page.transform, 0.92f, 0.93f, "button_shop_small", 96, 44);
@@ -167,10 +168,7 @@ public static class MenuLevel
 		store = page.AddComponent<storeScript>();
 		store.behavior = fsm;
 		store.weaponS = weapons;
-		Texture2D[] digits = Art.Digits();
-		store.img_Num = new Texture2D[11];
-		for (int i = 0; i < 10; i++) store.img_Num[i] = digits[i];
-		store.img_Num[10] = Tex("/", 16, 24);
+		store.img_Num = Art.Digits("", "/");
 		store.card_txt = new Texture2D[] { Tex("caption_D00", 96, 24), Tex("caption_S00", 96, 24), Tex("caption_G00", 96, 24), Tex("caption_G01", 96, 24), Tex("caption_G02", 96, 24), Tex("caption_G03", 96, 24) };
 		store.img_Num2 = new Texture2D[6];
 		for (int i = 0; i < 6; i++) store.img_Num2[i] = Tex("unlock_" + (i + 1), 16, 24);
@@ -222,14 +220,18 @@ public static class MenuLevel
 		return card;
 	}
 
-	// A bar button with the "press" overlay that a_Button2Script pulses while it is held.
 	static GameObject Bar(string name, Transform parent, float cx, string tex)
 	{
-		GameObject bar = Gui(name, parent, cx, 0.45f, tex, 200, 48);
-		GameObject press = Gui("press", bar.transform, cx, 0.45f, "bar_press", 200, 48);
-		press.guiTexture.color = new Color(1, 1, 1, 0);
-		bar.AddComponent<a_Button2Script>();
-		return bar;
+		return Pressable(name, parent, cx, 0.45f, tex, 200, 48, "bar_press");
+	}
+
+	// A button with the "press" overlay that a_Button2Script pulses while it is held.
+	static GameObject Pressable(string name, Transform parent, float cx, float y, string tex, float w, float h, string press)
+	{
+		GameObject button = Gui(name, parent, cx, y, tex, w, h);
+		Gui("press", button.transform, cx, y, press, w, h).guiTexture.color = new Color(1, 1, 1, 0);
+		button.AddComponent<a_Button2Script>();
+		return button;
 	}
 
 	// Ten grade marks under a bar; the store lights as many as the weapon's grade.
@@ -242,11 +244,8 @@ public static class MenuLevel
 	// Sword durability and gun ammo: the button, its price (Gold), "Max" and the amount held (Value).
 	static GameObject Refill(string name, Transform parent, float cx, string tex)
 	{
-		GameObject refill = Gui(name, parent, cx, 0.12f, tex, 280, 56);
+		GameObject refill = Pressable(name, parent, cx, 0.12f, tex, 280, 56, "refill_press");
 		refill.tag = "Button";
-		GameObject press = Gui("press", refill.transform, cx, 0.12f, "refill_press", 280, 56);
-		press.guiTexture.color = new Color(1, 1, 1, 0);
-		refill.AddComponent<a_Button2Script>();
 		Number("Value", refill.transform, cx - 0.04f, 0.12f, 6, 0.02f);
 		Number("Gold", refill.transform, cx + 0.12f, 0.12f, 4, 0.02f);
 		Gui("Max", refill.transform, cx + 0.1f, 0.12f, "max", 48, 24);
@@ -312,12 +311,7 @@ public static class MenuLevel
 		popup.storeS = store;
 		popup.img_title = new Texture[] { Tex("title_new_game", 256, 40), Tex("title_not_enough_gold", 256, 40), Tex("title_upgrade", 256, 40), Tex("title_buy", 256, 40), Tex("title_exit", 256, 40) };
 		popup.img_msg = new Texture[] { Tex("msg_new_game_wipes_save", 320, 80) };
-		Texture2D[] digits = Art.Digits();
-		popup.img_Num = new Texture[13];
-		for (int i = 0; i < 10; i++) popup.img_Num[i] = digits[i];
-		popup.img_Num[10] = Tex("/", 16, 24);
-		popup.img_Num[11] = Tex("+", 16, 24);
-		popup.img_Num[12] = Tex("-", 16, 24);
+		popup.img_Num = Art.Digits("", "/", "+", "-");
 	}
 
 	static void PopupButton(string name, Transform parent, float x, string tex)
@@ -338,17 +332,9 @@ public static class MenuLevel
 		return button;
 	}
 
-	// A digit group: Number_0 is the rightmost digit at xRight, the others step left.
 	static GameObject Number(string name, Transform parent, float xRight, float y, int count, float step)
 	{
-		GameObject group = global::Build.Obj(name, parent);
-		for (int i = 0; i < count; i++) Gui("Number_" + i, group.transform, xRight - i * step, y, "0", 16, 24);
-		return group;
-	}
-
-	static GameObject Gui(string name, Transform parent, float x, float y, string tex, float w, float h)
-	{
-		return global::Build.Gui(name, parent, x, y, Tex(tex, (int)w, (int)h), w, h);
+		return global::Build.Number(name, parent, xRight, y, count, step, Tex("0", 16, 24));
 	}
 
 	static Texture2D Tex(string name, int w, int h)

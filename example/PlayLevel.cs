@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Build;
 
 // The play level "play" as its scene held it: the arena with its walls, the enemy spawner with its
 // pools and spawn points, the item drops, the player with his model, weapons and skill, the main
@@ -77,7 +78,7 @@ public static class PlayLevel
 		for (int i = 0; i < 4; i++) global::Build.Obj("p" + (i + 1), spawns.transform, starts[i].x, starts[i].y, starts[i].z);
 
 		// Screen-space parts.
-		Texture2D[] hudDigits = Digits("hud_");
+		Texture2D[] hudDigits = Art.Digits("hud_", "slash", "star");
 		GUIControl guiControl = Alerts(fade);
 		GameObject pulse = global::Build.Gui("bloodPulse", null, 0.5f, 0.5f, Art.Tex("blood_frame", 800, 480), 800, 480);
 		pulse.GetComponent<GUITexture>().color = new Color(1f, 1f, 1f, 0f);
@@ -409,28 +410,9 @@ public static class PlayLevel
 
 	// ---- screen ----
 
-	static Texture2D[] Digits(string prefix)
-	{
-		Texture2D[] digits = Art.Digits(prefix);
-		Texture2D[] num = new Texture2D[12];
-		for (int i = 0; i < 10; i++) num[i] = digits[i];
-		num[10] = Art.Tex(prefix + "slash", 16, 24);
-		num[11] = Art.Tex(prefix + "star", 16, 24);
-		return num;
-	}
-
-	// Number_0 is the rightmost digit.
 	static GameObject Number(string name, Transform parent, float xRight, float y, int count, Texture2D[] num)
 	{
-		GameObject group = global::Build.Obj(name, parent);
-		for (int i = 0; i < count; i++)
-			global::Build.Gui("Number_" + i, group.transform, xRight - i * 0.022f, y, num[0], 16, 24);
-		return group;
-	}
-
-	static GameObject Gui(string name, Transform parent, float x, float y, string tex, float w, float h)
-	{
-		return global::Build.Gui(name, parent, x, y, Art.Tex(tex, (int)w, (int)h), w, h);
+		return global::Build.Number(name, parent, xRight, y, count, 0.022f, num[0]);
 	}
 
 	// GUIControl: the aim in the middle and the two empty alerts, hidden while the fade is up.
@@ -532,7 +514,7 @@ public static class PlayLevel
 		GameObject ui = global::Build.Obj("PlayUI");
 		PlayerStateCtrl state = ui.AddComponent<PlayerStateCtrl>();
 		state.TopS = topS;
-		Texture2D[] num = Digits("board_");
+		Texture2D[] num = Art.Digits("board_", "slash", "star");
 
 		pause = global::Build.Obj("Pause", ui.transform);
 		Gui("pause_board", pause.transform, 0.5f, 0.5f, "pause_board", 420, 340);
