@@ -200,12 +200,14 @@ public partial class stageScript : MonoBehaviour
                     }
                 }
                 // Fixed buttons under this object are checked on every release, even after a
-                // swipe, but only if their texture is enabled.
-                foreach (Transform child in this_transform)
-                {
-                    if (child.tag == "Button" && child.guiTexture.enabled && child.guiTexture.HitTest(touchPos))
-                        ClickButton(child);
-                }
+                // swipe, but only if their texture is enabled, and not once a step above has
+                // switched this page off.
+                if (this_transform != null)
+                    foreach (Transform child in this_transform)
+                    {
+                        if (child.tag == "Button" && child.guiTexture.enabled && child.guiTexture.HitTest(touchPos))
+                            ClickButton(child);
+                    }
             }
         }
     }
@@ -223,8 +225,8 @@ public partial class stageScript : MonoBehaviour
     public virtual void OnDisable()
     {
         HiddenSub();
-        // Cleared here; the fixed-button loop on release needs it set again before input is
-        // handled.
+        // Cleared here; the fixed-button loop on release is skipped until OnEnable sets it
+        // again.
         this_transform = null;
     }
 

@@ -156,7 +156,7 @@ public class MenuTests
 		Game.Start("_main", "ViewStory1", "y");
 		Game.Do("tap B_Continue", "tap Select_001", "tap Select_sub_1");
 		Assert.True(Game.Shows("help_1"));
-		Assert.False(Game.Said("[level] play"));
+		Assert.False(Game.Said("[level] play") || Game.Said("[exception]"));
 		Assert.Equal("1-0", PlayerPrefs.GetString("playStage"));
 		Game.Do("tap skip");
 		Assert.Equal("1-1", PlayerPrefs.GetString("playStage"));
@@ -197,5 +197,7 @@ public class MenuTests
 		Game.Do("tap skip");
 		Assert.True(Game.Shows("B_Continue"));
 		Assert.False(Game.Shows("help_1"));
+		Game.Do("tap Icon_Tuto");
+		Assert.Equal(0f, X("Help/page"));
 	}
 }

@@ -453,13 +453,16 @@ namespace UnityEngine
 
 		// ---- frames ----
 
-		static IEnumerable<MonoBehaviour> LiveScripts()
+		// the scripts live when a pass begins: one switched on during the pass waits for the next
+		static List<MonoBehaviour> LiveScripts()
 		{
-			foreach (var c in components.ToArray())
+			var live = new List<MonoBehaviour>();
+			foreach (var c in components)
 			{
 				var mb = c as MonoBehaviour;
-				if (mb != null && mb.live && !mb.destroyed && Runs(mb.go)) yield return mb;
+				if (mb != null && mb.live && !mb.destroyed && Runs(mb.go)) live.Add(mb);
 			}
+			return live;
 		}
 
 		static void RunStarts()
