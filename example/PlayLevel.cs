@@ -249,8 +249,9 @@ public static class PlayLevel
 		}
 		for (int i = 0; i < 4; i++) manager.enemyList.boss[i] = bosses[i];
 
-		// Point 0 of each stage is also where its boss comes in.
-		Vector3[] layout = { new Vector3(0, 0, 7), new Vector3(-5, 0, 8), new Vector3(6, 0, 9), new Vector3(-11, 0, 5), new Vector3(12, 0, 4), new Vector3(3, 0, -13) };
+		// Each stage turns the same layout a quarter turn further; point 0 is also where its boss
+		// comes in.
+		Vector3[] layout = { new Vector3(0, 0, 7), new Vector3(-4, 0, 8), new Vector3(6, 0, 9), new Vector3(-11, 0, 5), new Vector3(12, 0, 4), new Vector3(3, 0, -13) };
 		GameObject points = global::Build.Obj("EnemyPoints");
 		for (int s = 0; s < 4; s++)
 		{
@@ -259,8 +260,9 @@ public static class PlayLevel
 			manager.stagePoints[s].point = new Transform[layout.Length];
 			for (int i = 0; i < layout.Length; i++)
 			{
-				GameObject p = global::Build.Obj("point" + i, stage.transform, layout[i].x, 0, layout[i].z);
-				p.transform.rotation = Quaternion.LookRotation(new Vector3(-layout[i].x, 0, -layout[i].z));
+				Vector3 at = Quaternion.Euler(0, 90 * s, 0) * layout[i];
+				GameObject p = global::Build.Obj("point" + i, stage.transform, at.x, 0, at.z);
+				p.transform.rotation = Quaternion.LookRotation(-at);
 				manager.stagePoints[s].point[i] = p.transform;
 			}
 		}
@@ -268,6 +270,7 @@ public static class PlayLevel
 		manager.enemyStats[0] = Stats(16, 1.0f, 1);
 		manager.enemyStats[1] = Stats(24, 1.2f, 2);
 		manager.enemyStats[2] = Stats(36, 1.5f, 3);
+		manager.buff = Stats(8, 0.3f, 1);
 		manager.bossViewTime = 3f;
 		return manager;
 	}

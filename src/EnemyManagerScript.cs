@@ -11,6 +11,7 @@ public class EnemyManagerScript : MonoBehaviour {
 	public EnemyList enemyList = new EnemyList();		// zb1..zb3: one prefab per step 1-5, boss: one per stage
 	public EnemyPoints[] stagePoints = new EnemyPoints[4];	// spawn points per stage
 	public Enemy[] enemyStats = new Enemy[3];			// per difficulty
+	public Enemy buff = new Enemy();					// what one buff adds: damage, Hp, speed
 	public float bossViewTime = 3f;
 	
 	private _TopScript TopS;
@@ -42,7 +43,10 @@ public class EnemyManagerScript : MonoBehaviour {
 			for(int i = 0; i < points.Length; i++)
 			{
 				obj	= Spawner.Spawn(enemyList.GetZombie(TopS.iStep - 1, (TopS.iStage - 1)*3 + i%3 + 1), points[i].position, points[i].rotation);
-				obj.GetComponent<EnemyAIScript>().Set(stats.Hp, stats.speed, stats.damage);
+				EnemyAIScript ai	= obj.GetComponent<EnemyAIScript>();
+				ai.Set(stats.Hp, stats.speed, stats.damage);
+				// Step n buffs its first n-1 zombies, one buff each: damage, health, speed in turn.
+				if(i < TopS.iStep - 1)	ai.BuffUp(i%3, i%3 == 0 ? buff.damage : buff.Hp, buff.speed);
 				enemies.Add(obj);
 			}
 		}

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // The rules the play jobs rest on: the HUD's rounds display, zombie damage, death and drops, the
-// clear board's gold, the spawning per stage and step, and the kill that clears a stage.
+// clear board's gold, the spawning and buffs per stage and step, and the kill that clears a stage.
 public class PlayRuleTests
 {
 	static string Kind(Component z) { return z.name.Replace("(Clone)", ""); }
@@ -97,7 +97,7 @@ public class PlayRuleTests
 	[Fact]
 	public void Spawning_SixZombiesAtTheStagePointsByKind_DifficultyStats_RestartPutsAwayTheOld_BossAloneOnStep6()
 	{
-		Game.Start("play", "playStage", "2-5");
+		Game.Start("play", "playStage", "2-1");
 		_TopScript top = Game.Top;
 		EnemyManagerScript manager = Game.Get<EnemyManagerScript>("EnemySpawn");
 		Transform[] points = manager.stagePoints[1].point;
@@ -121,6 +121,22 @@ public class PlayRuleTests
 		Game.Start("play", "playStage", "3-6");
 		Assert.Equal("boss3", Kind(Game.Zombies().Single()));
 		Assert.Equal(1, Game.Top.totalEnemys);
+	}
+
+	[Fact]
+	public void Buffs_StepNBuffsItsFirstNMinus1Zombies_DamageHealthSpeedInTurn()
+	{
+		Game.Start("play", "playStage", "1-5");
+		Transform[] points = Game.Get<EnemyManagerScript>("EnemySpawn").stagePoints[0].point;
+		EnemyAIScript[] zombies = Game.Zombies();
+		for (int i = 0; i < points.Length; i++)
+		{
+			EnemyAIScript z = zombies.Single(e => e.transform.position == points[i].position);
+			Assert.Equal(i % 3 == 0 && i < 4 ? 2 : 1, z.damage);
+			Assert.Equal(i == 2 ? 1.3f : 1.0f, z.speed, 3);
+			z.Hit(20, false);
+			Assert.Equal(i == 1 ? EnemyAniState0.hit : EnemyAniState0.die, z.enemyAnistate);
+		}
 	}
 
 	[Fact]
