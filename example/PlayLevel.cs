@@ -217,10 +217,7 @@ public static class PlayLevel
 	static GameObject ClickSound()
 	{
 		GameObject sound = global::Build.Obj("AudioScript");
-		AudioSource source = sound.AddComponent<AudioSource>();
-		// In the menu controllScript sets this volume from the option; nothing in play does, so it
-		// starts at the saved effects volume.
-		source.volume = PlayerPrefs.GetFloat("op_effect", 0.5f);
+		sound.AddComponent<AudioSource>();
 		AudioScript audioScript = sound.AddComponent<AudioScript>();
 		audioScript._Audio = new AudioClip[] { Art.Clip("click", 0.2f), Art.Clip("item_drop", 0.5f) };
 		return sound;

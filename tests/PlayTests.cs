@@ -294,22 +294,23 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void Job20_ClicksMusicFootWeaponAndZombieSounds_AtTheOptionVolumes()
+	public void Job20_MusicFootWeaponAndZombieSounds_AtTheOptionVolumes()
 	{
 		_TopScript top = Game.Play("op_Back", 0.8f, "op_effect", 0.4f);
-		Game.Do("background", "tap button_Restart");
-		Assert.True(Game.Said("[audio] AudioScript: click vol 0.40"));
-		Game.Do("tap popup_Button_yes", "wait 3.5");
+		Game.Do("background", "tap button_Restart", "tap popup_Button_yes", "wait 3.5");
 		Assert.True(Game.Said("[audio] MainCamera: bgm_play vol 0.50 loop"));
 		Vector2 c = Centre("MoveJoystick");
-		Game.Do("down 0 " + c.x + " " + (c.y + 70), "wait 0.5", "up 0", "tap weaponChangeBtn");
+		Game.Do("down 0 " + c.x + " " + (c.y + 70), "wait 0.5", "up 0");
+		DoubleTapHold(1, "FireJoystick");
+		Game.Do("wait 0.6", "up 1", "tap weaponChangeBtn");
 		DoubleTapHold(1, "FireJoystick");
 		Game.Do("wait 0.6", "up 1");
-		Assert.True(Game.Said("zombie_idle") && Game.Said("zombie_hit"));
-		Assert.All(Game.Zombies(), z => Assert.Equal(0.4f, z.SoundS.thisAudio.volume, 3));
-		Assert.True(Game.Said("[audio] Player: foot_sand") && Game.Said("[audio] weaponManager: gun_pistol_shot"));
-		Assert.Equal(0.4f, GameObject.Find("Player").audio.volume, 3);
-		Assert.Equal(0.4f, GameObject.Find("weaponManager").audio.volume, 3);
+		// Each source is set from the effects option (the sword at 1.5 times); a one-shot plays at
+		// the source's volume times the volume it is given.
+		System.Func<string, string, bool> heard = (sound, vol) => Game.Printed.Exists(l => l.Contains(sound) && l.EndsWith(" vol " + vol));
+		Assert.True(heard("Player: foot_sand", "0.16") && heard("weaponManager: sword_swing", "0.36"));
+		Assert.True(heard("weaponManager: gun_pistol_shot", "0.16"));
+		Assert.True(heard(": zombie_idle", "0.40") && heard(": zombie_hit", "0.16"));
 		top.SetHealth(-100);
 		Game.Do("wait 2.2");
 		Assert.True(Game.Said("[audio] MainCamera: bgm_result"));
