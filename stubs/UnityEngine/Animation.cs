@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
 
-	public enum PlayMode { StopSameLayer, StopAll }
+	public enum PlayMode { StopSameLayer }
 
 	public class AnimationClip : Object
 	{
@@ -139,12 +139,6 @@ namespace UnityEngine
 		public void Stop()
 		{
 			foreach (AnimationState state in states) Halt(state);
-		}
-
-		public void Stop(string name)
-		{
-			AnimationState state = this[name];
-			if (state != null) Halt(state);
 		}
 
 		private static void Halt(AnimationState state)

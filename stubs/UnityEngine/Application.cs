@@ -2,7 +2,7 @@
 // registered, Quit and OpenURL printed, the platform is an Android phone.
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { OSXEditor, IPhonePlayer, Android }
 
 	public static class Application
 	{

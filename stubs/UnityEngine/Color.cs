@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static bool operator !=(Color p, Color q) { return !(p == q); }
 
 		public override bool Equals(object o) { return o is Color && this == (Color)o; }
-		public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() << 2 ^ b.GetHashCode() >> 2 ^ a.GetHashCode() >> 1; }
+		public override int GetHashCode() { return System.HashCode.Combine(r, g, b, a); }
 
 		public override string ToString()
 		{

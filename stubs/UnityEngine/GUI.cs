@@ -20,12 +20,6 @@ namespace UnityEngine
 			return Released(position);
 		}
 
-		public static bool Button(Rect position, Texture image)
-		{
-			Record("Button", position, null, image);
-			return Released(position);
-		}
-
 		public static void Label(Rect position, string text)
 		{
 			Record("Label", position, text, null);

@@ -43,15 +43,6 @@ namespace UnityEngine
 			if (parentT != null) parentT.children.Remove(this);
 		}
 
-		public Transform root
-		{
-			get
-			{
-				Transform t = this;
-				while (t.parentT != null) t = t.parentT;
-				return t;
-			}
-		}
 
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
