@@ -83,11 +83,11 @@ public static class PlayLevel
 		GameObject pulse = global::Build.Gui("bloodPulse", null, 0.5f, 0.5f, Art.Tex("blood_frame", 800, 480), 800, 480);
 		pulse.GetComponent<GUITexture>().color = new Color(1f, 1f, 1f, 0f);
 
-		// _controll: the weapon table before the game logic (its OnEnable reads the equipped weapons).
+		// _controll: the weapon table before the game logic (its OnEnable reads the equipped weapons);
+		// play shows no weapon pictures, so it gets none.
 		GameObject top = global::Build.Gui("_controll", null, 0.5f, 0.5f, Art.Tex("blood_flash", 800, 480), 800, 480);
 		top.GetComponent<GUITexture>().color = new Color(1f, 1f, 1f, 0f);
-		WeaponScript weaponScript = top.AddComponent<WeaponScript>();
-		WeaponTable.Fill(weaponScript);
+		top.AddComponent<WeaponScript>();
 		_TopScript topS = top.AddComponent<_TopScript>();
 		top.AddComponent<TopScriptCallAd>();
 

@@ -11,11 +11,6 @@ public class EnemySound : MonoBehaviour {
 	public AudioClip[] dieClips;
 	public AudioClip[] attackClips;
 	
-	public virtual void Awake()
-	{
-		if(thisAudio == null)	thisAudio = GetComponent<AudioSource>();
-	}
-	
 	/// <summary>
 	/// Idle goes through Play so that isPlaying holds until the clip ends; the callers start the
 	/// next idle only then.

@@ -102,7 +102,6 @@ public partial class WeaponScript : MonoBehaviour
 			}
 			wp.delay = 0.2f;
 			wp.unlock = row[4];
-			wp.state = wState.Lock;
 			imgWeapon[] textures = null;
 			switch (wp.code.Substring(0, 1))
 			{
@@ -120,10 +119,9 @@ public partial class WeaponScript : MonoBehaviour
 					break;
 			}
 			// The play level's copy has no textures, and needs none.
-			int num = int.Parse(wp.code.Substring(1, 2));
-			if (((textures != null) && (num < textures.Length)))
+			if ((textures != null))
 			{
-				wp.img = textures[num];
+				wp.img = textures[int.Parse(wp.code.Substring(1, 2))];
 			}
 			this.WeaponAll.Add(wp);
 			switch (type)
@@ -591,10 +589,6 @@ public partial class WeaponScript : MonoBehaviour
 				}
 			}
 		}
-		if ((inventory == null))
-		{
-			return;
-		}
 		for (int i = 0; (i < inventory.Count); (i)++)
 		{
 			if ((((Weapon)(inventory[i])).code == wp.code))
@@ -637,10 +631,6 @@ public partial class WeaponScript : MonoBehaviour
 	public virtual void ChangeWeapon(Weapon wp)
 	{
 		Weapon owned = getCodeCheck(wp.code);
-		if ((owned == null))
-		{
-			return;
-		}
 		if ((owned.code.StartsWith("D") || owned.code.StartsWith("S")))
 		{
 			currentWeapon.Sword = owned;

@@ -154,8 +154,7 @@ public partial class controllScript : MonoBehaviour {
 		for (int i=0; i<unlockStep.Length; ++i) {
 			int iStage = int.Parse(unlockStep[i].Substring(0, 1));
 			int iStep = int.Parse(unlockStep[i].Substring(2, 1));
-			if (iStage <= strStage.Length && iStep <= strStage[iStage-1].Length
-				&& strStage[iStage-1][iStep-1] == System.Char.Parse("C"))
+			if (strStage[iStage-1][iStep-1] == System.Char.Parse("C"))
 				controllScript.playerLavel++;
 		}
 	}

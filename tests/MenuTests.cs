@@ -50,7 +50,7 @@ public class MenuTests
 		Assert.Equal("step_locked", Game.Tex("Select_sub_2"));
 		Game.Do("tap B_Shop");
 		WeaponScript weapons = Game.Get<WeaponScript>("Store");
-		Assert.Null(weapons.getCodeCheck("G01"));
+		Assert.DoesNotContain("G01", PlayerPrefs.GetString("PlayerWeapon1"));
 		Assert.Equal("G00", weapons.getPlayerWeapon().Gun.code);
 		Assert.Equal(900, weapons.getPlayerWeapon().Gun.balls);
 	}

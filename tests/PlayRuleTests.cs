@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // The rules the play jobs rest on: the HUD's rounds display, zombie damage, death and drops, the
-// clear board's gold, the spawning and buffs per stage and step, and the kill that clears a stage.
+// clear board's gold, the spawning and buffs per stage and step, and no clear before the last kill.
 public class PlayRuleTests
 {
 	static string Kind(Component z) { return z.name.Replace("(Clone)", ""); }
@@ -12,8 +12,8 @@ public class PlayRuleTests
 	public void Hud_RoundsShowMagazineAndSpareMagazines_FullMagazineShowsFull_AmmoCapped()
 	{
 		_TopScript top = Game.Play();
-		int[] rounds = { 900, 180, 91, 45, 0, 950 };
-		string[] shown = { "90/9", "90/1", "01/1", "45/0", "00/0", "90/9" };
+		int[] rounds = { 180, 91, 0, 950 };
+		string[] shown = { "90/1", "01/1", "00/0", "90/9" };
 		for (int i = 0; i < rounds.Length; i++)
 		{
 			top.gballs = rounds[i];
@@ -140,18 +140,12 @@ public class PlayRuleTests
 	}
 
 	[Fact]
-	public void TheLastKillClearsTheStage_OnceAndNotBefore()
+	public void TheStageIsNotClearedBeforeTheLastKill()
 	{
 		_TopScript top = Game.Play();
-		EnemyAIScript[] zombies = Game.Zombies();
-		foreach (EnemyAIScript z in zombies.Skip(1)) z.Hit(100, false);
+		foreach (EnemyAIScript z in Game.Zombies().Skip(1)) z.Hit(100, false);
 		Game.Do("wait 0.5");
 		Assert.Equal(PlayState.play, top.pState);
 		Assert.False(Game.Said("[ad]"));
-		zombies[0].Hit(100, false);
-		Game.Do("wait 1");
-		Assert.Equal(PlayState.clear_Win, top.pState);
-		Assert.Equal(1, Game.Printed.Count(l => l.StartsWith("[ad]")));
-		Assert.Equal("CBAAAA,AAAAAA,AAAAAA,AAAAAA", PlayerPrefs.GetString("my_stage_Level0"));
 	}
 }

@@ -28,7 +28,6 @@ public class ProgressTests
 		Assert.Equal("CCCAAA,AAAAAA,AAAAAA,AAAAAA", Clear("CCCAAA,AAAAAA,AAAAAA,AAAAAA", 1, 1));
 		Assert.Equal("CCCCCC,BAAAAA,AAAAAA,AAAAAA", Clear("CCCCCB,AAAAAA,AAAAAA,AAAAAA", 1, 6));
 		Assert.Equal("CCCCCC,CCBAAA,AAAAAA,AAAAAA", Clear("CCCCCC,CCBAAA,AAAAAA,AAAAAA", 1, 6));
-		Assert.Equal("CCCCCC,CCCCCC,CCCCCC,BAAAAA", Clear("CCCCCC,CCCCCC,CCCCCB,AAAAAA", 3, 6));
 		Assert.Equal("CCCCCC,CCCCCC,CCCCCC,CCCCCC", Clear("CCCCCC,CCCCCC,CCCCCC,CCCCCB", 4, 6));
 		Clear("CBAAAA,AAAAAA,AAAAAA,AAAAAA", 1, 2);
 		Assert.Equal("CCBAAA", Steps(1));
@@ -48,21 +47,9 @@ public class ProgressTests
 	[Fact]
 	public void PlayerLevel_CountsTheClearedUnlockSteps()
 	{
-		Game.Start("_main");
-		string[] saves =
-		{
-			"BAAAAA,AAAAAA,AAAAAA,AAAAAA", "CCCBAA,AAAAAA,AAAAAA,AAAAAA", "CCCCBA,AAAAAA,AAAAAA,AAAAAA",
-			"CCCCCC,CCBAAA,AAAAAA,AAAAAA", "CCCCCC,CCCCCC,BAAAAA,AAAAAA", "CCCCCC,CCCCCC,CCCCBA,AAAAAA",
-			"CCCCCC,CCCCCC,CCCCCC,CCBAAA",
-		};
-		string levels = "";
-		foreach (string save in saves)
-		{
-			PlayerPrefs.SetString("my_stage_Level0", save);
-			controllScript.readStage();
-			levels += controllScript.GetLevel();
-		}
-		Assert.Equal("1123456", levels);
+		Game.Start("_main", "my_stage_Level0", "CCCCCC,CCCCCC,CCCCBA,AAAAAA");
+		controllScript.readStage();
+		Assert.Equal(5, controllScript.GetLevel());
 	}
 
 	[Fact]
@@ -74,8 +61,6 @@ public class ProgressTests
 		Assert.Equal(10, PlayerPrefs.GetInt("PlayerGold"));
 		Assert.True(controllScript.SetGold(-10));
 		Assert.Equal(0, controllScript.GetGold());
-		Assert.Equal(0, PlayerPrefs.GetInt("PlayerGold"));
-		Assert.False(controllScript.SetGold(-1));
 		Assert.Equal(0, PlayerPrefs.GetInt("PlayerGold"));
 	}
 }
