@@ -362,12 +362,12 @@ public class Boss1Script : MonoBehaviour
 	public void MovetoDir(Vector3 dir, float speed)
 	{
 		dir.Normalize ();
-		// Gravity is added after normalising, so it is not removed by normalisation and is scaled
-		// by speed along with the heading.
-		dir = dir + Physics.gravity;
+		// Gravity is added after normalising and scaling by speed, so it is not removed by
+		// normalisation and pulls the same at any speed.
+		dir = dir*speed + Physics.gravity;
 		dir *= Time.deltaTime;
 
-		charCtrl.Move(dir*speed);
+		charCtrl.Move(dir);
 			
 		
 	}
@@ -496,7 +496,7 @@ public class Boss1Script : MonoBehaviour
 			else if(Obsflags[0])
 				num=1;
 			else if(Obsflags[1])
-				num=3;
+				num=1;
 			else if(Obsflags[2])
 				num=2; 
 			else 
@@ -551,10 +551,11 @@ public class Boss1Script : MonoBehaviour
 
 
 			// The index goes from 0 to count-1; if all eight probes are blocked, the list is
-			// empty.
+			// empty and dir stays rayForward.
 			float findRayCast = Mathf.Abs(Random.Range(0,noneBlockDirArray.length));
 			
-			dir = (Vector3)noneBlockDirArray[(int)findRayCast];
+			if(noneBlockDirArray.length > 0)
+				dir = (Vector3)noneBlockDirArray[(int)findRayCast];
 			
 			// Emptied after each pick so directions do not pile up over calls.
 			noneBlockDirArray.clear();
@@ -593,9 +594,9 @@ public class Boss1Script : MonoBehaviour
 				eff.OnEff();
 			
 			Vector3 tp = target.transform.position;
-			// The bullet aims at the player's position at a height of 1.2 times the muzzle height,
-			// not at the player's own height.
-			tp.y = bulletPos.position.y*1.2f;
+			// The bullet aims above the player's feet at 1.2 times the muzzle's height over the
+			// boss's feet, so the floor's own height does not matter.
+			tp.y += (bulletPos.position.y - thisTransform.position.y)*1.2f;
 			
 			SoundS.AttackPlay(0);
 			GameObject g = Instantiate(bulletPrefab,bulletPos.position,Quaternion.LookRotation(tp - bulletPos.position)) as GameObject;

@@ -254,7 +254,9 @@ public class Boss2Script : MonoBehaviour
 							{		SoundS.AttackPlay(Random.Range(0,2)); Attack((EnemyAIS.damage*2));	attackFlag=false;}					
 				
 							// Past 0.97 the clip is stopped and attackFlag re-armed, so the next
-							// looping pass can deal damage again.
+							// looping pass can deal damage again; it is re-armed before the window
+							// too, for a swing cut short after its hit.
+							if(n <= 0.5f) attackFlag=true;
 							if(n > 0.97f)  {attackFlag=true; animPlayer.Stop();			}
 						}
 						if(animPlayer.IsPlaying("Club_Thrust_Mid"))
@@ -263,7 +265,7 @@ public class Boss2Script : MonoBehaviour
 							// The thrust deals 1.5 times damage, truncated to int: damage 5 gives
 							// 7.
 							if(!(n>=0.55f) && !(n<=0.5f)&& attackFlag) {SoundS.AttackPlay(Random.Range(0,2)); Attack((int)(EnemyAIS.damage*1.5f));attackFlag=false;}					
-							
+							if(n <= 0.5f) attackFlag=true;
 							if(n > 0.97f) {attackFlag=true; animPlayer.Stop();		}
 						}
 						if(animPlayer.IsPlaying("Club_Swing_Mid_Right"))
@@ -271,7 +273,7 @@ public class Boss2Script : MonoBehaviour
 							float n=animPlayer["Club_Swing_Mid_Right"].normalizedTime;
 							// The side swing deals the base damage unchanged.
 							if(!(n>=0.55f) && !(n<=0.5f)&& attackFlag) {SoundS.AttackPlay(Random.Range(0,2)); Attack(EnemyAIS.damage);attackFlag=false;} 					
-							
+							if(n <= 0.5f) attackFlag=true;
 							if(n > 0.97f) {	attackFlag=true; animPlayer.Stop();
 								}
 						}
@@ -294,13 +296,13 @@ public class Boss2Script : MonoBehaviour
 		{
 			dir.Normalize();
 			
-			// Gravity is added after normalizing, so the downward push is not reduced by the
-			// normalize. The whole vector is then scaled by deltaTime and speed, so at speed 0
-			// nothing moves.
-			dir += Physics.gravity;
+			// Gravity is added after normalizing and scaling by speed, so the downward push is
+			// not reduced by the normalize and is the same at any speed; at speed 0 only
+			// gravity moves the boss.
+			dir = dir*speed + Physics.gravity;
 			
 			dir *= Time.deltaTime;
- 			charCtrl.Move(dir  *speed);
+ 			charCtrl.Move(dir);
 			
 		}
 		
@@ -391,7 +393,7 @@ public class Boss2Script : MonoBehaviour
 						else if(Obsflags[0] )
 							ranNum=1;
 						else if(Obsflags[1] )
-							ranNum=3;
+							ranNum=1;
 						else if(Obsflags[2] )
 							ranNum=2;
 						else ranNum=5;
@@ -438,8 +440,10 @@ public class Boss2Script : MonoBehaviour
 					}
 					
 					
-					// The random pick is truncated to int to index the list.
+					// The random pick is truncated to int to index the list; with every
+					// direction blocked the list is empty and rDir stays rayForward.
 					float ranNum1= Random.Range(0,noneBlockDirArray.length);
+					if(noneBlockDirArray.length > 0)
 					rDir =(Vector3) noneBlockDirArray[(int)(ranNum1)];
 					noneBlockDirArray.clear();
 			}

@@ -273,10 +273,11 @@ public class Boss3Script : MonoBehaviour {
 						// fraction makes the hit window repeat every cycle, e.g. 2.52 becomes 0.52
 						// and lands inside the window.
 						aniTime = aniTime - Mathf.Floor(aniTime);
-						// The 0.5 to 0.55 window can hold more than one frame, so Attack may deal
-						// damage several times in a single swing at high frame rates.
-						if((aniTime<0.55f) && (aniTime>0.5f))
-							Attack();
+						// The 0.5 to 0.55 window can hold more than one frame, so attackFlag lets
+						// Attack deal damage once a swing; it is set again before the window.
+						if((aniTime<0.55f) && (aniTime>0.5f) && attackFlag)
+						{	Attack(); attackFlag = false;	}
+						if(aniTime <= 0.5f) attackFlag = true;
 					}
 
 					// rDir is the forward direction captured before any turn made this frame, so
@@ -324,12 +325,12 @@ public class Boss3Script : MonoBehaviour {
 	}
 	public void MovetoDir(Vector3 dir, float speed){
 		dir.Normalize();	
-		// Gravity is added after normalizing and is then scaled by speed too, so the boss falls at
-		// speed times gravity, and not at all when speed is 0.
-		dir	+= Physics.gravity;
+		// Gravity is added after normalizing and scaling by speed, so the boss falls at gravity
+		// whatever its speed, also when speed is 0.
+		dir	= dir * speed + Physics.gravity;
 		dir *= Time.deltaTime;
 
-		charCtrl.Move( dir * speed );
+		charCtrl.Move( dir );
 	}
 	public void initForRmove(){
 		rayPos = thisTransform.TransformPoint(Vector3.up);
@@ -405,7 +406,7 @@ public class Boss3Script : MonoBehaviour {
 			else if (Obsflags[0])
 				flagNum = 1;
 			else if (Obsflags[1])
-				flagNum = 3;
+				flagNum = 1;
 			else if (Obsflags[2])
 				flagNum = 2;
 			else flagNum = 5;
@@ -447,10 +448,11 @@ public class Boss3Script : MonoBehaviour {
 					noneBlockDirArray.Add((obsInfoArray[i] as ObstacleInfo).dir);
 				}
 			}
-			// If all eight rays hit something the list is empty and indexing it fails;
+			// If all eight rays hit something the list is empty and nextRayDir stays rayForward;
 			// Random.Range with ints never returns the length itself.
 			int num = Random.Range(0,noneBlockDirArray.length);
-			nextRayDir = (Vector3)noneBlockDirArray[num];
+			if(noneBlockDirArray.length > 0)
+				nextRayDir = (Vector3)noneBlockDirArray[num];
 			// The list is shared between calls, so it is emptied here to keep old directions from
 			// building up.
 			noneBlockDirArray.clear();

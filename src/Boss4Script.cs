@@ -110,15 +110,15 @@ public class Boss4Script : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Gravity is added after normalising and is then scaled by speed as well. With speed 3 and
-	/// gravity -9.81, the downward move is about -29.4 units per second.
+	/// Gravity is added after normalising and scaling by speed, so the downward move is 9.81 units
+	/// per second at any speed.
 	/// </summary>
 	public virtual void MovetoDir(Vector3 dir, float speed)
 	{
 		dir.Normalize();
-		dir += Physics.gravity;//중력 부여
+		dir = dir * speed + Physics.gravity;//중력 부여
 		dir *= Time.deltaTime;
-		charCtrl.Move(dir * speed);		
+		charCtrl.Move(dir);		
 	}
 
 
@@ -223,7 +223,7 @@ public class Boss4Script : MonoBehaviour {
 			else if (Obsflags[0])
 				flagSum = 1;
 			else if (Obsflags[1])
-				flagSum = 3;
+				flagSum = 1;
 			else if(Obsflags[2])
 				flagSum = 2;			
 			else			
@@ -282,8 +282,10 @@ public class Boss4Script : MonoBehaviour {
 			noneBlockDirArray.Add((obsInfoArray[i] as ObstacleInfo).dir);
 			}
 		}
-		// The int overload excludes the upper bound, so the index stays below the list length.
+		// The int overload excludes the upper bound, so the index stays below the list length;
+		// with every direction blocked the list is empty and dir stays rayForward.
 		float random = Mathf.Abs(Random.Range(0,noneBlockDirArray.length));
+		 if(noneBlockDirArray.length > 0)
 		 dir = (Vector3)noneBlockDirArray[(int)random];
 		 noneBlockDirArray.clear();
 		}

@@ -58,6 +58,7 @@ public class EnemyAnimation : MonoBehaviour {
 
 
     bool attackFlag;
+    bool NotBreakFlag = true;
     float atChangeTimer;
     bool attack3Flag = true;
 
@@ -317,17 +318,16 @@ public class EnemyAnimation : MonoBehaviour {
                     else
                         eAniCtrl("attack2");
                 }
-                bool NotBreakFlag = true;
 
                 #region * attack 1-2,1-3
                 if (animPlayer.IsPlaying("attack1"))
                 {
                     float num = animPlayer["attack1"].normalizedTime;
                     // Damage is applied only when normalizedTime is strictly between 0.5 and 0.55
-                    // in the attack clip. NotBreakFlag is a local variable that is reset to true
-                    // on every Update, so each frame that lands in that window calls Attack again.
+                    // in the attack clip, once a swing: NotBreakFlag is kept between frames and set
+                    // again when a swing is before the window.
                     if (!(num >= 0.55f || num <= 0.5)){if (NotBreakFlag){Attack(); NotBreakFlag = false;}}
-                    if (num > 0.97f) NotBreakFlag = true;
+                    if (num <= 0.5f) NotBreakFlag = true;
                     
                 }
                 if (animPlayer.IsPlaying("attack2"))
@@ -335,7 +335,7 @@ public class EnemyAnimation : MonoBehaviour {
                     float num = animPlayer["attack2"].normalizedTime;
                     // This uses the same 0.5 to 0.55 damage window as attack1.
                     if (!(num >= 0.55f || num <= 0.5)){if (NotBreakFlag) { Attack(); NotBreakFlag = false; }}
-                    if (num > 0.97f) NotBreakFlag = true;
+                    if (num <= 0.5f) NotBreakFlag = true;
                 }
                 #endregion
                 
@@ -358,11 +358,11 @@ public class EnemyAnimation : MonoBehaviour {
     public virtual void MovetoDir(Vector3 dir, float speed)
     {
         dir.Normalize();
-        // Gravity is added after normalizing, so the move is scaled by speed. When speed is 0
-        // during an attack, the enemy gets no gravity at all.
-        dir += Physics.gravity;
+        // Gravity is added after normalizing and scaling by speed, so it pulls the same at any
+        // speed, also when speed is 0 during an attack.
+        dir = dir * speed + Physics.gravity;
         dir *= Time.deltaTime;
-        charCtrl.Move(dir * speed);
+        charCtrl.Move(dir);
     }
 
 
@@ -442,8 +442,8 @@ public class EnemyAnimation : MonoBehaviour {
         {
             // Obsflags order is forward, front-right, front-left. A blocked front-right side with
             // an open front-left side steers left, and the mirrored case steers right. Forward and
-            // both diagonals blocked, or only front-right blocked, picks a side at random. Code 4,
-            // code 5 and the no-hit case fall through the switch and keep rayForward.
+            // both diagonals blocked picks a side at random. Code 4, code 5 and the no-hit case
+            // fall through the switch and keep rayForward.
             if (Obsflags[0] && Obsflags[1] && Obsflags[2])
                 c = 3;
             else if (Obsflags[0] && Obsflags[1] && !Obsflags[2])
@@ -455,7 +455,7 @@ public class EnemyAnimation : MonoBehaviour {
             else if (Obsflags[0] && !Obsflags[1] && !Obsflags[2])
                 c = 1;
             else if (!Obsflags[0] && Obsflags[1] && !Obsflags[2])
-                c = 3;
+                c = 1;
             else if (!Obsflags[0] && !Obsflags[1] && Obsflags[2])
                 c = 2;
             else

@@ -43,6 +43,6 @@ public class EnemySound : MonoBehaviour {
 	private void PlayClip(AudioClip clip)
 	{
 		thisAudio.volume	= controllScript.getOption("E");
-		thisAudio.PlayOneShot(clip, thisAudio.volume);
+		thisAudio.PlayOneShot(clip);
 	}
 }

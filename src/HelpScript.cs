@@ -21,14 +21,14 @@ public class HelpScript : MonoBehaviour {
 	private bool isTouch = false;
 	
 	void OnEnable () {
+		if(! skip) skip = this.transform.FindChild("skip");
+		if(! page) page = this.transform.FindChild("page");
 		page.localPosition = Vector3.zero;
 		_time = 0;
 		_state = 0;
 		// Pages are one local x unit apart, and this is the x of the last page. For example, 4
 		// pages gives -3.
 		childcount = (page.childCount - 1) * -1;
-		if(! skip) skip = this.transform.FindChild("skip");
-		if(! page) page = this.transform.FindChild("page");
 	}
 
 	// Update is called once per frame

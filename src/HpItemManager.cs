@@ -103,10 +103,10 @@ public class HpItemManager : MonoBehaviour
             // Healing fires when the touch begins, not when it is released.
             if (touch.phase == TouchPhase.Began)
             {
-                if (transform.guiTexture.HitTest(touchpos))
+                if (!useFlag && transform.guiTexture.HitTest(touchpos))
                 {
-                    // The button hides and the slot empties right after healing, so a second touch
-                    // in the same frame still heals again.
+                    // The button hides and the slot empties right after healing, and useFlag keeps
+                    // a second touch in the same frame from healing again.
                     TopS.SetHealth(currentUsePont);
                     thisGuiTexture.enabled = false;
                     slotTexture.guiTexture.texture = SlotTextures[0];

@@ -23,7 +23,7 @@ public class SolderSoundManager : MonoBehaviour {
 	{
 		// Sounds are suppressed in the first 0.5 s after start to avoid a burst of events on load.
 		if(Time.time < 0.5f) return;
-		footAudioSource.PlayOneShot(GetAudio(0), footAudioSource.volume);
+		footAudioSource.PlayOneShot(GetAudio(0));
     }
      
  	public void  OnBeHit (  )
@@ -31,25 +31,25 @@ public class SolderSoundManager : MonoBehaviour {
 		if(Time.time < 0.5f) return;
 		// A hit sound is skipped while this source is still playing something.
 		if(!footAudioSource.isPlaying)
-			footAudioSource.PlayOneShot(GetAudio(1),footAudioSource.volume);
+			footAudioSource.PlayOneShot(GetAudio(1));
     }
     
  	public void  OnDie (  )
 	{
 		if(Time.time < 0.5f) return;
-		footAudioSource.PlayOneShot(GetAudio(2), footAudioSource.volume);
+		footAudioSource.PlayOneShot(GetAudio(2));
     }    
     
  	public void  OnStartSkill (  )
 	{
 		if(Time.time < 0.5f) return;
-		footAudioSource.PlayOneShot(GetAudio(3), footAudioSource.volume);
+		footAudioSource.PlayOneShot(GetAudio(3));
     }
     
  	public void  OnHitSkill (  )
 	{
 		if(Time.time < 0.5f) return;
-		footAudioSource.PlayOneShot(GetAudio(4), footAudioSource.volume);
+		footAudioSource.PlayOneShot(GetAudio(4));
     }
     
     

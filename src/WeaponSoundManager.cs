@@ -25,17 +25,17 @@ public class WeaponSoundManager : MonoBehaviour {
 	{
 		// Sounds are muted for the first 0.5s after start.
 		if(Time.time	< 0.5f)	return;
-		weaponAudioSource.PlayOneShot(GetAudio(0), weaponAudioSource.volume);
+		weaponAudioSource.PlayOneShot(GetAudio(0));
 	}
 	
 	public virtual void reroadSound (){
 		if(Time.time	< 0.5f)	return;
-		weaponAudioSource.PlayOneShot(GetAudio(1), weaponAudioSource.volume);
+		weaponAudioSource.PlayOneShot(GetAudio(1));
 	}
 	
 	public virtual void emptyBulletSound (){
 		if(Time.time	< 0.5f)	return;
-		weaponAudioSource.PlayOneShot(GetAudio(2), weaponAudioSource.volume);
+		weaponAudioSource.PlayOneShot(GetAudio(2));
 	}
 	
 	//20130530

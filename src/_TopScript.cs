@@ -252,10 +252,10 @@ public class _TopScript : MonoBehaviour {
 		
 		//20130514
 		playStage	= PlayerPrefs.GetString("playStage", "1-1");
-		// Only one digit is read on each side of the dash, so "1-3" gives stage 1 and step 3. A
-		// stage or step of 10 or more would be read wrongly.
-		iStage		= int.Parse( playStage.ToCharArray()[0].ToString());
-		iStep		= int.Parse( playStage.ToCharArray()[2].ToString());
+		// The numbers on each side of the dash, so "1-3" gives stage 1 and step 3, and "10-1"
+		// stage 10 and step 1.
+		iStage		= int.Parse( playStage.Split('-')[0]);
+		iStep		= int.Parse( playStage.Split('-')[1]);
 		
 		Gold		= PlayerPrefs.GetInt("PlayerGold", 10);	//20130514
 		beforeGold	= Gold;

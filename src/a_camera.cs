@@ -59,7 +59,7 @@ public class a_camera : MonoBehaviour
 	
 	public virtual void OnDisable()
 	{
-		if ((main_stage.Length > 0))
+		if ((main_stage != null && main_stage.Length > 0))
 		{
 			{
 				int index = 0;

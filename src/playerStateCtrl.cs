@@ -6,7 +6,7 @@ public class PlayerStateCtrl : MonoBehaviour{
 
 	public GameObject PopupObj;
 	
-	private string tempName;
+	private string tempName = "";
 	
 	private float fadeTime = 1.5F;
 	
@@ -42,6 +42,7 @@ public class PlayerStateCtrl : MonoBehaviour{
 	public void MouseUpdate(){
 	if(Input.GetMouseButtonDown(0))
 		 {
+			 tempName = "";
 			 foreach (Transform i in transform){
 				 foreach(Transform obj in i){	
 						 if(obj.tag == "Button"){
@@ -106,6 +107,7 @@ public class PlayerStateCtrl : MonoBehaviour{
 			
 			if(touch.phase == TouchPhase.Began)
 			{
+				tempName = "";
 				foreach (Transform i in transform){
 					 foreach(Transform obj in i){	
 						 if(obj.tag == "Button"){

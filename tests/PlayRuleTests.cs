@@ -49,6 +49,55 @@ public class PlayRuleTests
 		Assert.Equal(5, Game.Zombies().Length);
 	}
 
+	// A swing's damage window can span two frames; it hits once.
+	[Fact]
+	public void ZombieAndBoss3InContact_HitOnceASwing()
+	{
+		foreach (string stage in new[] { "1-1", "3-6" })
+		{
+			_TopScript top = Game.Play("playStage", stage);
+			Game.Do("wait 3.2");
+			EnemyAIScript[] enemies = Game.Zombies();
+			foreach (EnemyAIScript z in enemies.Skip(1)) z.Hit(100, false);
+			enemies[0].transform.position = new Vector3(0, 0, 0.8f);
+			float health = top.health;
+			int hits = 0;
+			bool hitLastFrame = false;
+			for (int i = 0; i < 120; i++)
+			{
+				Game.Do("wait 0.03");
+				bool hit = top.health != health;
+				Assert.False(hit && hitLastFrame, stage + " hit again at frame " + i);
+				if (hit) hits++;
+				hitLastFrame = hit;
+				health = top.health;
+			}
+			Assert.True(hits >= 3, stage + " hits " + hits);
+		}
+	}
+
+	// Far from the player, a boss with every probe direction blocked keeps its heading.
+	[Fact]
+	public void Bosses_BoxedInOnAllSides_KeepGoing()
+	{
+		for (int stage = 1; stage <= 4; stage++)
+		{
+			Game.Play("playStage", stage + "-6");
+			Game.Do("wait 3.2");
+			GameObject.Find("Player").transform.position = new Vector3(-10, 0, -10);
+			Game.Zombies().Single().transform.position = new Vector3(14, 0, 14);
+			float[,] walls = { { 14.5f, 14, 0.2f, 1.2f }, { 13.5f, 14, 0.2f, 1.2f }, { 14, 14.5f, 1.2f, 0.2f }, { 14, 13.5f, 1.2f, 0.2f } };
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject wall = new GameObject("wall");
+				wall.transform.position = new Vector3(walls[i, 0], 1, walls[i, 1]);
+				wall.AddComponent<BoxCollider>().size = new Vector3(walls[i, 2], 2, walls[i, 3]);
+			}
+			Game.Do("wait 1");
+			Assert.False(Game.Said("[exception]"), "boss " + stage);
+		}
+	}
+
 	[Fact]
 	public void Drops_ChosenByNeed_HealthThenRoundsThenDurabilityThenSpiritElseGold()
 	{

@@ -220,11 +220,21 @@ public class PlayTests
 		Assert.Equal(PlayState.pause, top.pState);
 		Assert.True(Game.Shows("button_Resume") && !Game.Shows("FireJoystick"));
 		Assert.Equal(0f, Time.timeScale);
+		// A touch that begins beside the buttons and ends on Resume presses nothing, before and
+		// after a button was pressed.
+		string[] slideOntoResume = { "down 1 100 300", "move 1 400 298", "up 1" };
+		Game.Do(slideOntoResume);
+		Assert.Equal(PlayState.pause, top.pState);
 		Game.Do("key Escape");
 		Assert.Equal(PlayState.play, top.pState);
 		Game.Do("background", "tap button_Resume");
 		Assert.Equal(PlayState.play, top.pState);
 		Assert.True(Game.Shows("FireJoystick"));
+		Game.Do("background");
+		Game.Do(slideOntoResume);
+		Assert.Equal(PlayState.pause, top.pState);
+		Assert.False(Game.Said("[exception]"));
+		Game.Do("key Escape");
 		top.SetHealth(-40);
 		Game.Do("background", "tap button_Restart");
 		Assert.True(Game.Shows("popup_title_restart"));
@@ -306,11 +316,11 @@ public class PlayTests
 		DoubleTapHold(1, "FireJoystick");
 		Game.Do("wait 0.6", "up 1");
 		// Each source is set from the effects option (the sword at 1.5 times); a one-shot plays at
-		// the source's volume times the volume it is given.
+		// the source's volume.
 		System.Func<string, string, bool> heard = (sound, vol) => Game.Printed.Exists(l => l.Contains(sound) && l.EndsWith(" vol " + vol));
-		Assert.True(heard("Player: foot_sand", "0.16") && heard("weaponManager: sword_swing", "0.36"));
-		Assert.True(heard("weaponManager: gun_pistol_shot", "0.16"));
-		Assert.True(heard(": zombie_idle", "0.40") && heard(": zombie_hit", "0.16"));
+		Assert.True(heard("Player: foot_sand", "0.40") && heard("weaponManager: sword_swing", "0.60"));
+		Assert.True(heard("weaponManager: gun_pistol_shot", "0.40"));
+		Assert.True(heard(": zombie_idle", "0.40") && heard(": zombie_hit", "0.40"));
 		top.SetHealth(-100);
 		Game.Do("wait 2.2");
 		Assert.True(Game.Said("[audio] MainCamera: bgm_result"));

@@ -47,11 +47,11 @@ namespace UnityEngine
 			oneShotLeft = 0f;
 		}
 
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+		public void PlayOneShot(AudioClip clip)
 		{
 			if (clip == null) return;
 			if (clip.length > oneShotLeft) oneShotLeft = clip.length;
-			Print(clip, volume * volumeScale, false);
+			Print(clip, volume, false);
 		}
 
 		private void Print(AudioClip sound, float vol, bool looping)
